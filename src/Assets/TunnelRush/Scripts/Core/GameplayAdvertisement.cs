@@ -1,0 +1,9 @@
+namespace VelnoLia.TunnelRush
+{
+    public enum AdvertMode
+    {
+        Disabled,
+        Simple,
+        WatchToContinue
+    }
+}
