@@ -98,6 +98,7 @@ public class GameManager : MonoBehaviour
     {
         Invoke("ShowMainMenu", 0.5f);
         levelManager.Reset();
+        menuSystem.HUD.Hide();
 
         state = GameState.InMenus;
         SoundManager.PlayMusic("IntroLoop");
@@ -119,6 +120,7 @@ public class GameManager : MonoBehaviour
             brokenRecord = true;
 
         levelManager.StartGame();
+        menuSystem.HUD.Show();
 
         // WARP:
         LevelManager.instance.ShowWarpTunnelEffect();   // Warp to the game tunnel
