@@ -28,10 +28,8 @@ public class GlowEffect : MonoBehaviour
 
         Color from = glowColor;
         Color to = GameManager.LevelManager.nextGlowColors[0];
-        float t = 0f;
-        fadeTween = SimpleTweener.AddTween(() => t, x =>
+        fadeTween = SimpleTweener.AddTween(() => 0f, x =>
         {
-            t = x;
             glowColor = Color.Lerp(from, to, x);
             Shader.SetGlobalColor("_GlowColor", glowColor);
         }, 1f, fadeTime);
