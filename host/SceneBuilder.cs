@@ -97,8 +97,9 @@ public static class SceneBuilder
     static LevelBlock Block(string name, GameObject prefabs, Material material)
     {
         GameObject block = Child(name, prefabs, Vector3.zero);
-        block.AddComponent<MeshFilter>().sharedMesh = new Mesh();
-        block.GetComponent<MeshFilter>().sharedMesh.bounds = new Bounds(new Vector3(0f, 0f, 25f), new Vector3(10f, 10f, 50f));
+        Mesh mesh = new Mesh();
+        mesh.bounds = new Bounds(new Vector3(0f, 0f, 25f), new Vector3(10f, 10f, 50f));
+        block.AddComponent<MeshFilter>().sharedMesh = mesh;
         block.AddComponent<MeshRenderer>().sharedMaterial = material;
         return block.AddComponent<LevelBlock>();
     }
