@@ -167,7 +167,7 @@ public class PlayerControl : MonoBehaviour
                 if (i != null)
                     i.OnCollected();
             }
-            else if (numLives > 0)
+            else if (numLives > 0 && invincibleTimer <= 0f)
             {
                 // lose a life
                 acceleration = 0.3f;
