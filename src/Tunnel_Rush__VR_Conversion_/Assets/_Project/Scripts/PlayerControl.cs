@@ -98,7 +98,7 @@ public class PlayerControl : MonoBehaviour
     {
         if (!Application.isMobilePlatform)
         {
-            return (Input.GetAxis("Horizontal")) * 1.2f;
+            return Input.GetAxis("Horizontal") * 1.2f;
         }
         // Mobile Input:
 
@@ -156,7 +156,7 @@ public class PlayerControl : MonoBehaviour
         root.Rotate(Vector3.forward, steer * SteerSpeed, Space.Self);
 
         // check for collisions
-        float moveDist = (1.25f * Speed * Time.deltaTime);
+        float moveDist = 1.25f * Speed * Time.deltaTime;
         RaycastHit hit;
         if (Physics.SphereCast(transform.position - collisionRadius * Vector3.forward, collisionRadius, Vector3.forward, out hit, moveDist + 2f * collisionRadius))
         {
