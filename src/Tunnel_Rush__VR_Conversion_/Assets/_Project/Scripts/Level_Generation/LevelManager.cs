@@ -199,8 +199,8 @@ public class LevelManager : MonoBehaviour
         GameManager.CurrentState = GameManager.GameState.Paused;    // Stop the player moving during the warp effect (but not their head)
 
         // PlayerCamera (child of PlayerControl) is shown and hidden depending on whether the warp effect is happening:
-        playerCamera.gameObject.SetActive(false);
-        warpTunnelEffect.gameObject.SetActive(true);
+        playerCamera.SetActive(false);
+        warpTunnelEffect.SetActive(true);
         GameManager.instance.WarpScreenFaderFadeOut(1, ShowWarpFadeOutCallback);
         SoundManager.PlaySfx("WarpEngage");
     }
@@ -218,8 +218,8 @@ public class LevelManager : MonoBehaviour
 
     void HideWarpFadeInCallback()
     {           
-        playerCamera.gameObject.SetActive(true);
-        warpTunnelEffect.gameObject.SetActive(false);
+        playerCamera.SetActive(true);
+        warpTunnelEffect.SetActive(false);
         GameManager.instance.ScreenFaderFadeOut(1);
         GameManager.CurrentState = GameManager.GameState.Playing;
         SoundManager.PlayMusic("GameLoop");
